@@ -315,13 +315,13 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
             {
                 // Each of the below cases is a self-test result that identifies counterfeit hardware.
                 case 5:
-                    messageDescriptor = GpibErrorMessageProvider.CounterfeitErrorMessage0;
+                    messageDescriptor = SystemModel.GpibErrorMessageProvider.CounterfeitErrorMessage0;
                     return true;
                 case 6:
-                    messageDescriptor = GpibErrorMessageProvider.CounterfeitErrorMessage1;
+                    messageDescriptor = SystemModel.GpibErrorMessageProvider.CounterfeitErrorMessage1;
                     return true;
                 case 7:
-                    messageDescriptor = GpibErrorMessageProvider.CounterfeitErrorMessage2;
+                    messageDescriptor = SystemModel.GpibErrorMessageProvider.CounterfeitErrorMessage2;
                     return true;
             }
 
