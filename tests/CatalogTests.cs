@@ -30,5 +30,59 @@ namespace GpibPlugin.Tests
                 }
             }
         }
+
+        [Fact]
+        public void EnetItemsGetARequiredEthernetInputPortWithoutNetworkConfiguration()
+        {
+            using (var host = new TestHost())
+            {
+                foreach (var item in new[] { GpibEnet1000CatalogItem.Name, GpibEnet100CatalogItem.Name })
+                {
+                    var port = Assert.Single(host.Build(item).Children, c => c.IsKind<EthernetConnectorKind>());
+                    Assert.Equal("GPIBEnetDeviceDefinition." + EthernetConnectorCatalogItem.Name.LocalName, port.UniqueId);
+                    Assert.True(port.IsRequired);
+                    Assert.Equal(ConnectorDirection.Input, port.Direction);
+                    Assert.False(port.GetValue(NetworkConfigurationSymbols.SupportsConfiguration));
+                    Assert.True(port.Values.ContainsKey(NetworkConfigurationSymbols.SupportsConfiguration));
+                }
+
+                Assert.DoesNotContain(host.Build(GpibUsbHsCatalogItem.Name).Children, c => c.IsKind<EthernetConnectorKind>());
+            }
+        }
+
+        [Fact]
+        public void OnlyThePxiItemGetsThePxiHybridSlotConnector()
+        {
+            using (var host = new TestHost())
+            {
+                var slot = Assert.Single(host.Build(GpibPxiCatalogItem.Name).Children, c => c.IsKind<SlotConnectorKind>());
+                Assert.Equal("PXI", slot.Name);
+                Assert.Equal(NationalInstruments.Pxi.SystemModel.CompactPciHybridConnectorCatalogItem.Name, slot.CatalogItemName);
+                Assert.Equal(typeof(GpibPxiModuleKind), slot.Parent.Kind.KindType);
+                Assert.DoesNotContain(host.Build(GpibPciCatalogItem.Name).Children, c => c.IsKind<SlotConnectorKind>());
+            }
+        }
+
+        [Fact]
+        public void UsbBAndEnet100AreMarkedEndOfLife()
+        {
+            using (var host = new TestHost())
+            {
+                var translator = host.Get<IMessageDescriptorTranslator>();
+                foreach (var item in host.Catalog.Items)
+                {
+                    var root = host.Build(item.Name);
+                    var endOfLife = item.Name == GpibUsbBCatalogItem.Name || item.Name == GpibEnet100CatalogItem.Name;
+                    Assert.Equal(endOfLife, root.TryGetValue(DiscoverySymbols.OperationalState, out var state));
+                    if (endOfLife)
+                    {
+                        Assert.Equal(OperationalState.Unusable, state);
+                        var message = root.GetValue(DiscoverySymbols.OperationalStateMessageDescriptor);
+                        Assert.Equal(NationalInstruments.Gpib.SystemDesign.SystemModel.GpibErrorMessageProvider.EndOfLifeErrorMessage, message);
+                        Assert.Contains("end of life", translator.TranslateMessage(message));
+                    }
+                }
+            }
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Resources;
 using System.Threading;
 using System.Xml.Linq;
 using NationalInstruments.Composition;
@@ -60,6 +61,14 @@ namespace GpibPlugin.Tests
             }
 
             return LocalHardwareManager.CreateResource(bag);
+        }
+
+        /// <summary>
+        /// The plug-in's resource text of a key.
+        /// </summary>
+        public static string Text(string key)
+        {
+            return new ResourceManager("NationalInstruments.Gpib.SystemDesign.Resources.LocalizedStrings", typeof(GpibSymbols).Assembly).GetString(key);
         }
 
         public static void WaitUntil(Func<bool> condition)
