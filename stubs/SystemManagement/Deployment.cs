@@ -187,14 +187,12 @@ namespace NationalInstruments.SystemManagement
     {
         private readonly Catalog _catalog;
         private readonly LocalHardwareManager _localHardware;
-        private readonly DiscoveryCatalog _discoveryCatalog;
 
         [ImportingConstructor]
-        public DeploymentManager(Catalog catalog, LocalHardwareManager localHardware, DiscoveryCatalog discoveryCatalog)
+        public DeploymentManager(Catalog catalog, LocalHardwareManager localHardware)
         {
             _catalog = catalog;
             _localHardware = localHardware;
-            _discoveryCatalog = discoveryCatalog;
         }
 
         public Task<DeploymentResult> DeployResourceChangesAsync(string systemId, ResourceChangeDescriptor changes, ResourceDependencyMode dependencyMode)
@@ -210,7 +208,6 @@ namespace NationalInstruments.SystemManagement
                 }
             }
 
-            _discoveryCatalog.Content.AddRange(added);
             return Task.FromResult(new DeploymentResult(added));
         }
 
