@@ -1,6 +1,5 @@
 using System.Linq;
 using NationalInstruments.Gpib.SystemDesign.SystemModel;
-using NationalInstruments.Pxi.SystemModel;
 using NationalInstruments.SourceModel;
 using NationalInstruments.SystemApi;
 using NationalInstruments.SystemApi.SystemManagement;
@@ -59,7 +58,7 @@ namespace GpibPlugin.Tests
 
             using (var host = new TestHost())
             {
-                var controller = EmbeddedController(host);
+                var controller = TestHost.EmbeddedController(host.System);
                 var builtIn = TestHost.Resource((AttributeTag.DriverProgName0, "ni-488.2"), (AttributeTag.VendorName, "National Instruments"), (AttributeTag.ModelName, "Built-in GPIB"), (AttributeTag.DriverUserAlias0, "GPIB1"));
                 var context = Discover(host, controller, builtIn);
                 Assert.Empty(context.CreatedContent);
@@ -75,7 +74,7 @@ namespace GpibPlugin.Tests
         {
             using (var host = new TestHost())
             {
-                var controller = EmbeddedController(host);
+                var controller = TestHost.EmbeddedController(host.System);
                 var second = TestHost.Resource((AttributeTag.DriverProgName0, "ni-488.2"), (AttributeTag.TaggedHardwareKind, 1), (AttributeTag.VendorId, 0x1093u), (AttributeTag.ProductId, 0xC801u), (AttributeTag.DriverUserAlias0, "GPIB1"));
                 var context = Discover(host, controller, PciBoard, second);
                 Assert.Equal(PciBoard, Assert.Single(context.Associations).Key);
@@ -97,14 +96,6 @@ namespace GpibPlugin.Tests
                 Assert.Empty(context.Associations);
                 Assert.Equal(new[] { "ni-488.2", "nisyscfg", "ni-pxi" }, service.SupportedTags);
             }
-        }
-
-        private static SystemModelContent EmbeddedController(TestHost host)
-        {
-            var controller = new SystemModelContent(typeof(PxiEmbeddedControllerKind), "PXI controller");
-            controller.AddChild(new SystemModelContent(typeof(GpibConnectorKind), "GPIB") { Direction = ConnectorDirection.Target });
-            controller.PlaceIn(host.System);
-            return controller;
         }
 
         private static DiscoveryCreationContext Discover(TestHost host, ISystemModelContent controller, params DiscoveryResource[] resources)

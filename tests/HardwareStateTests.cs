@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net;
 using NationalInstruments.CommonModel;
 using NationalInstruments.Gpib.SystemDesign.SystemModel;
-using NationalInstruments.Pxi.SystemModel;
 using NationalInstruments.SourceModel;
 using NationalInstruments.SystemApi;
 using NationalInstruments.SystemApi.SystemManagement;
@@ -91,7 +90,7 @@ namespace GpibPlugin.Tests
                 Assert.Equal("01F2", boardPort.GetValue(DiscoverySymbols.SerialNumber));
                 Assert.False(boardPort.TryGetValue(DiscoverySymbols.DriverNotInstalled, out _));
 
-                var embeddedPort = EmbeddedPort(host);
+                var embeddedPort = TestHost.EmbeddedController(host.System).Children.Single();
                 Update(host, embeddedPort, portBag);
                 Assert.True(embeddedPort.GetValue(DiscoverySymbols.DriverNotInstalled));
                 portBag[AttributeTag.HasDriver] = (int)HasDriver.Yes;
@@ -166,7 +165,7 @@ namespace GpibPlugin.Tests
         {
             using (var host = new TestHost())
             {
-                var port = EmbeddedPort(host);
+                var port = TestHost.EmbeddedController(host.System).Children.Single();
                 port.SetValue(DiscoverySymbols.HardwareAlias, "GPIB2");
                 foreach (var setting in Settings)
                 {
@@ -216,14 +215,6 @@ namespace GpibPlugin.Tests
             }
 
             return bag;
-        }
-
-        private static SystemModelContent EmbeddedPort(TestHost host)
-        {
-            var controller = new SystemModelContent(typeof(PxiEmbeddedControllerKind), "PXI controller");
-            var port = controller.AddChild(new SystemModelContent(typeof(GpibConnectorKind), "GPIB") { Direction = ConnectorDirection.Target });
-            controller.PlaceIn(host.System);
-            return port;
         }
 
         private static void Update(TestHost host, ISystemModelContent content, IReadOnlyPropertyBag bag)

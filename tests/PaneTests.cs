@@ -8,7 +8,6 @@ using NationalInstruments.Design;
 using NationalInstruments.Gpib.SystemDesign.SystemDiagram;
 using NationalInstruments.Gpib.SystemDesign.SystemModel;
 using NationalInstruments.MetaDiagram.Design;
-using NationalInstruments.Pxi.SystemModel;
 using NationalInstruments.Shell;
 using NationalInstruments.SourceModel;
 using NationalInstruments.SystemDiagram.Design;
@@ -409,8 +408,8 @@ namespace GpibPlugin.Tests
         // A PXI embedded controller matched with a discovered one whose port's alias is GPIB0.
         private static (SystemModelContent Controller, SystemModelContent Discovered) MatchedController(HostSystem system, string serialNumber)
         {
-            var controller = EmbeddedController(system);
-            var discovered = EmbeddedController(system);
+            var controller = TestHost.EmbeddedController(system);
+            var discovered = TestHost.EmbeddedController(system);
             Port(discovered).SetValue(DiscoverySymbols.HardwareAlias, "GPIB0");
             if (serialNumber != null)
             {
@@ -419,14 +418,6 @@ namespace GpibPlugin.Tests
 
             system.MatchDiscoveryContent(controller, discovered);
             return (controller, discovered);
-        }
-
-        private static SystemModelContent EmbeddedController(HostSystem system)
-        {
-            var controller = new SystemModelContent(typeof(PxiEmbeddedControllerKind), "PXIe-8880");
-            controller.AddChild(new SystemModelContent(typeof(GpibConnectorKind), "GPIB") { Direction = ConnectorDirection.Target });
-            controller.PlaceIn(system);
-            return controller;
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Xml.Linq;
 using NationalInstruments.Composition;
 using NationalInstruments.Gpib.SystemDesign.SystemModel;
+using NationalInstruments.Pxi.SystemModel;
 using NationalInstruments.SourceModel;
 using NationalInstruments.SystemApi;
 using NationalInstruments.SystemManagement;
@@ -61,6 +62,17 @@ namespace GpibPlugin.Tests
             }
 
             return LocalHardwareManager.CreateResource(bag);
+        }
+
+        /// <summary>
+        /// A PXI embedded controller with its own GPIB connector, in a system.
+        /// </summary>
+        public static SystemModelContent EmbeddedController(HostSystem system)
+        {
+            var controller = new SystemModelContent(typeof(PxiEmbeddedControllerKind), "PXI controller");
+            controller.AddChild(new SystemModelContent(typeof(GpibConnectorKind), "GPIB") { Direction = ConnectorDirection.Target });
+            controller.PlaceIn(system);
+            return controller;
         }
 
         /// <summary>
