@@ -58,10 +58,9 @@ namespace GpibPlugin.Tests
                 Assert.Equal("National Instruments", board.GetValue(DiscoverySymbols.VendorName));
 
                 var otherDriver = host.Build(GpibPcieCatalogItem.Name);
-                bag[AttributeTag.DriverProgName0] = "ni-488.2";
                 otherDriver.SetValue(Symbols.ModelName, "as built");
                 otherDriver.SetValue(GpibSymbols.PrimaryAddress, 1);
-                Update(host, otherDriver, new PropertyBag { [AttributeTag.DriverProgName0] = "nisyscfg", [AttributeTag.ModelName] = "Other" });
+                Update(host, otherDriver, new PropertyBag { [AttributeTag.DriverProgName0] = "ni-488.2", [AttributeTag.TaggedHardwareKind] = 1, [AttributeTag.VendorId] = 0x1093u, [AttributeTag.ProductId] = 0x70CFu });
                 Assert.Equal("as built", otherDriver.GetValue(Symbols.ModelName));
                 Assert.Equal(1, otherDriver.GetValue(GpibSymbols.PrimaryAddress));
             }

@@ -122,20 +122,29 @@ namespace NationalInstruments.SourceModel
     public sealed class Catalog : ICatalog
     {
         private readonly Dictionary<XName, ICatalogItemExport> _items;
+        private readonly Dictionary<XName, CatalogMetadata> _metadata;
         private readonly Dictionary<KindName, Type> _kinds;
 
         [ImportingConstructor]
         public Catalog([ImportMany] IEnumerable<ICatalogItemExport> items, [ImportMany] IEnumerable<Lazy<HardwareKind, IKindMetadata>> kinds)
         {
-            _items = items.ToDictionary(item => CatalogMetadata.For(item.GetType()).Name);
+            _items = new Dictionary<XName, ICatalogItemExport>();
+            _metadata = new Dictionary<XName, CatalogMetadata>();
+            foreach (var item in items)
+            {
+                var metadata = CatalogMetadata.For(item.GetType());
+                _items.Add(metadata.Name, item);
+                _metadata.Add(metadata.Name, metadata);
+            }
+
             _kinds = kinds.Select(kind => kind.Metadata.KindType).Distinct().ToDictionary(KindName.Of);
         }
 
-        public IEnumerable<CatalogMetadata> Items => _items.Values.Select(item => CatalogMetadata.For(item.GetType()));
+        public IEnumerable<CatalogMetadata> Items => _metadata.Values;
 
         public CatalogMetadata GetMetadata(XName catalogItemName)
         {
-            return _items.TryGetValue(catalogItemName, out var item) ? CatalogMetadata.For(item.GetType()) : null;
+            return _metadata.TryGetValue(catalogItemName, out var metadata) ? metadata : null;
         }
 
         /// <summary>

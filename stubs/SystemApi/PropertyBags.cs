@@ -66,6 +66,13 @@ namespace NationalInstruments.SystemApi
         public static readonly AttributeTag GpibPrimary = new AttributeTag(0x1014, PropertyType.I32);
         public static readonly AttributeTag GpibSecondary = new AttributeTag(0x1015, PropertyType.I32);
 
+        /// <summary>
+        /// The host's tags above by name; initialized after them.
+        /// </summary>
+        private static readonly Dictionary<string, AttributeTag> _hostTags = typeof(AttributeTag)
+            .GetFields(BindingFlags.Public | BindingFlags.Static)
+            .ToDictionary(field => field.Name, field => (AttributeTag)field.GetValue(null));
+
         public AttributeTag(int id, PropertyType type)
         {
             Id = id;
@@ -77,22 +84,22 @@ namespace NationalInstruments.SystemApi
         public PropertyType Type { get; }
 
         /// <summary>
-        /// Finds a tag by the name of its static field here or in <paramref name="moreTags"/>, or
-        /// by its numeric id; unknown numeric ids are taken as strings.
+        /// True for the host's own tags, whose value types are known.
         /// </summary>
-        public static AttributeTag Parse(string text, params Type[] moreTags)
+        public bool IsHostTag => _hostTags.ContainsValue(this);
+
+        /// <summary>
+        /// Finds a host tag by its name or numeric id; other numeric ids are taken as strings.
+        /// </summary>
+        public static AttributeTag Parse(string text)
         {
-            var known = new[] { typeof(AttributeTag) }.Concat(moreTags)
-                .SelectMany(type => type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
-                .Where(field => field.FieldType == typeof(AttributeTag))
-                .ToDictionary(field => field.Name, field => (AttributeTag)field.GetValue(null));
-            if (known.TryGetValue(text, out var tag))
+            if (_hostTags.TryGetValue(text, out var tag))
             {
                 return tag;
             }
 
             var id = int.Parse(text, CultureInfo.InvariantCulture);
-            return known.Values.FirstOrDefault(t => t.Id == id) ?? new AttributeTag(id, PropertyType.String);
+            return _hostTags.Values.FirstOrDefault(t => t.Id == id) ?? new AttributeTag(id, PropertyType.String);
         }
 
         public bool Equals(AttributeTag other) => other is not null && other.Id == Id;
@@ -103,9 +110,7 @@ namespace NationalInstruments.SystemApi
 
         public override string ToString()
         {
-            var field = typeof(AttributeTag).GetFields(BindingFlags.Public | BindingFlags.Static)
-                .FirstOrDefault(f => Equals(f.GetValue(null)));
-            return field?.Name ?? Id.ToString(CultureInfo.InvariantCulture);
+            return _hostTags.FirstOrDefault(entry => Equals(entry.Value)).Key ?? Id.ToString(CultureInfo.InvariantCulture);
         }
     }
 

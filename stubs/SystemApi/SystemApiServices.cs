@@ -231,21 +231,17 @@ namespace NationalInstruments.SystemApi.SystemManagement
                 }
             }
 
+            var modification = new DiscoveryModificationContext();
             foreach (var association in context.Associations)
             {
-                Update(association.Value, backEnd.GetBagForResource(association.Key));
+                foreach (var service in _services.GetServices<SystemApiResourceChangeService>(association.Value))
+                {
+                    service.UpdateContent(backEnd, association.Value, backEnd.GetBagForResource(association.Key), modification);
+                }
             }
 
             _discoveryCatalog.Content.AddRange(context.CreatedContent);
             return context;
-        }
-
-        public void Update(ISystemModelContent content, IReadOnlyPropertyBag bag)
-        {
-            foreach (var service in _services.GetServices<SystemApiResourceChangeService>(content))
-            {
-                service.UpdateContent(new SystemApiBackEnd(), content, bag, new DiscoveryModificationContext());
-            }
         }
     }
 }

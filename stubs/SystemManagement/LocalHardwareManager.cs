@@ -143,7 +143,7 @@ namespace NationalInstruments.SystemManagement.Internal
         private static SysProperty ParseValue(AttributeTag tag, string text)
         {
             var isNumber = TryParseNumber(text, out var number);
-            if (tag.Type == PropertyType.String && !typeof(AttributeTag).GetFields().Any(f => Equals(f.GetValue(null), tag)))
+            if (!tag.IsHostTag)
             {
                 return bool.TryParse(text, out var flag) ? flag : isNumber ? (uint)number : (SysProperty)text;
             }
