@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -10,6 +11,7 @@ using NationalInstruments.Gpib.SystemDesign.SystemManagement;
 using NationalInstruments.Gpib.SystemDesign.SystemModel;
 using NationalInstruments.SourceModel;
 using NationalInstruments.SystemApi;
+using NationalInstruments.SystemApi.SystemManagement;
 using NationalInstruments.SystemManagement;
 using NationalInstruments.SystemModel;
 using Xunit;
@@ -89,12 +91,11 @@ namespace GpibPlugin.Tests
             using (var host = new TestHost())
             {
                 var offline = Offline("enet-old");
-                host.Get<DiscoveryManager>().UnassociatedResourceInfo.AddRange(new[] { Offline("enet-net", "network"), offline, Offline("usb-old", bus: BusType.Gpib) });
-                host.LocalHardware.Add(EnetResource("enet-usb", DeadAddress(), "0A", deviceClass: "GPIB-USB"));
-                host.LocalHardware.Add(EnetResource("enet-added", DeadAddress(), "0B", "ni-488.2"));
+                var usbOld = TestHost.Resource((AttributeTag.DriverProgName0, "ni-488.2"), (AttributeTag.SerialNumber, "0C"));
+                Discover(host, Offline("enet-net", "network"), offline, usbOld, EnetResource("enet-usb", DeadAddress(), "0A", deviceClass: "GPIB-USB"));
                 var agent = Subscribe(host, 1);
 
-                Assert.Equal(offline, agent.DiscoveredHardware.Single());
+                Assert.Same(offline, agent.DiscoveredHardware.Single().Resource);
             }
         }
 
@@ -131,7 +132,7 @@ namespace GpibPlugin.Tests
         {
             using (var host = new TestHost())
             {
-                host.Get<DiscoveryManager>().UnassociatedResourceInfo.Add(Offline("enet-old"));
+                Discover(host, Offline("enet-old"));
                 var agent = Subscribe(host, 1);
 
                 agent.UnsubscribeFromDiscoveryEvents();
@@ -147,7 +148,7 @@ namespace GpibPlugin.Tests
             using (var host = new TestHost())
             {
                 // With no resources to query, a subscribe would finish within the call.
-                host.Get<DiscoveryManager>().UnassociatedResourceInfo.Add(Offline("enet-old"));
+                Discover(host, Offline("enet-old"));
                 var agent = host.Get<INetworkHardwareDiscovery>();
                 host.LocalHardware.IsValid = false;
                 agent.SubscribeToDiscoveryEvents();
@@ -247,11 +248,14 @@ namespace GpibPlugin.Tests
         {
             using (var host = new TestHost())
             {
-                var agent = host.Get<INetworkHardwareDiscovery>();
+                var offline = Offline("enet-old");
+                Discover(host, offline, EnetResource("enet-net", DeadAddress(), "0A"));
+                var agent = Subscribe(host, 2);
+                var unassociated = host.Get<IDiscoveryManager>().GetUnassociatedResourceInfo("localhost").ToList();
 
-                Assert.True(agent.CanForgetHardware(Offline("enet-old")));
-                Assert.False(agent.CanForgetHardware(Offline("enet-net", "network")));
-                Assert.False(agent.CanForgetHardware(new AvailableHardwareInfo(null, "0A", "enet", "", "", "enet", null, RegistrationState.NotRegistered, "")));
+                Assert.True(agent.CanForgetHardware(unassociated.Single(i => i.Resource == offline)));
+                Assert.False(agent.CanForgetHardware(unassociated.Single(i => i.Resource != offline)));
+                Assert.False(agent.CanForgetHardware(agent.DiscoveredHardware.Single(i => i.Resource == null)));
                 Assert.False(agent.CanForgetHardware(null));
             }
         }
@@ -261,12 +265,10 @@ namespace GpibPlugin.Tests
         {
             using (var host = new TestHost())
             {
-                var agent = host.Get<INetworkHardwareDiscovery>();
-                var offline = Offline("enet-old");
-                host.LocalHardware.Add((DiscoveryResource)offline.Resource);
-                agent.DiscoveredHardware.Add(offline);
+                Discover(host, Offline("enet-old"));
+                var agent = Subscribe(host, 1);
 
-                await agent.ForgetHardwareAsync(offline);
+                await agent.ForgetHardwareAsync(agent.DiscoveredHardware.Single());
 
                 Assert.Empty(host.LocalHardware.Resources);
                 Assert.Empty(agent.DiscoveredHardware);
@@ -278,10 +280,12 @@ namespace GpibPlugin.Tests
         {
             using (var host = new TestHost())
             {
-                var agent = host.Get<INetworkHardwareDiscovery>();
-                var offline = Offline("enet-old");
-                agent.DiscoveredHardware.Add(offline);
+                Discover(host, Offline("enet-old"));
+                var agent = Subscribe(host, 1);
+                var offline = agent.DiscoveredHardware.Single();
 
+                // The resource leaves this machine with no update, so the removal can't deploy.
+                host.LocalHardware.Load(Path.GetTempFileName());
                 await Assert.ThrowsAsync<DeploymentException>(() => agent.ForgetHardwareAsync(offline));
                 Assert.Same(offline, agent.DiscoveredHardware.Single());
             }
@@ -325,13 +329,24 @@ namespace GpibPlugin.Tests
         }
 
         /// <summary>
-        /// An adapter added earlier and offline now, as the discovery manager holds it.
+        /// An adapter added earlier and offline now, as its driver reports it.
         /// </summary>
-        private static AvailableHardwareInfo Offline(string hostname, string driver = "ni-488.2", BusType bus = BusType.Ethernet)
+        private static DiscoveryResource Offline(string hostname, string driver = "ni-488.2")
         {
-            var resource = TestHost.Resource((AttributeTag.DriverProgName0, driver), (AttributeTag.TcpPrimaryHostname, hostname));
-            var identifier = new HardwareIdentifier("National Instruments", "NI GPIB-ENET/1000") { BusType = bus };
-            return new AvailableHardwareInfo(identifier, "0OLD", hostname, Comment, "", hostname, resource, RegistrationState.NotRegistered, "localhost");
+            return TestHost.Resource((AttributeTag.DriverProgName0, driver), (AttributeTag.TcpPrimaryHostname, hostname), (AttributeTag.SerialNumber, "0OLD"));
+        }
+
+        /// <summary>
+        /// Puts the resources in the local hardware and runs local discovery over them.
+        /// </summary>
+        private static void Discover(TestHost host, params DiscoveryResource[] resources)
+        {
+            foreach (var resource in resources)
+            {
+                host.LocalHardware.Add(resource);
+            }
+
+            host.Get<LocalDiscovery>().Discover(host.System);
         }
 
         /// <summary>

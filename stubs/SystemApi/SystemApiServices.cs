@@ -199,6 +199,7 @@ namespace NationalInstruments.SystemApi.SystemManagement
     /// Stand-in: the host's discovery of this machine's resources: each creation service whose
     /// tags a resource has creates content for it, then every content associated with a
     /// resource is updated from its bag by the resource change services registered for its kind.
+    /// The resources that it associated with no content go to the discovery manager.
     /// </summary>
     [Export]
     public sealed class LocalDiscovery
@@ -207,15 +208,17 @@ namespace NationalInstruments.SystemApi.SystemManagement
         private readonly LocalHardwareManager _localHardware;
         private readonly DiscoveryCatalog _discoveryCatalog;
         private readonly ProcessServiceRegistry _services;
+        private readonly DiscoveryManager _discoveryManager;
         private readonly IEnumerable<IDiscoveryCreationService<ISystemApiBackEnd>> _creationServices;
 
         [ImportingConstructor]
-        public LocalDiscovery(Catalog catalog, LocalHardwareManager localHardware, DiscoveryCatalog discoveryCatalog, ProcessServiceRegistry services, [ImportMany] IEnumerable<IDiscoveryCreationService<ISystemApiBackEnd>> creationServices)
+        public LocalDiscovery(Catalog catalog, LocalHardwareManager localHardware, DiscoveryCatalog discoveryCatalog, ProcessServiceRegistry services, DiscoveryManager discoveryManager, [ImportMany] IEnumerable<IDiscoveryCreationService<ISystemApiBackEnd>> creationServices)
         {
             _catalog = catalog;
             _localHardware = localHardware;
             _discoveryCatalog = discoveryCatalog;
             _services = services;
+            _discoveryManager = discoveryManager;
             _creationServices = creationServices;
         }
 
@@ -241,6 +244,8 @@ namespace NationalInstruments.SystemApi.SystemManagement
             }
 
             _discoveryCatalog.Content.AddRange(context.CreatedContent);
+            _discoveryManager.UnassociatedResources.Clear();
+            _discoveryManager.UnassociatedResources.UnionWith(_localHardware.Resources.Where(r => context.Associations.All(a => a.Key != r)));
             return context;
         }
     }

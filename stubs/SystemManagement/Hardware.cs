@@ -236,18 +236,48 @@ namespace NationalInstruments.SystemManagement
     }
 
     /// <summary>
-    /// Stand-in: the unassociated resources are those its caller gives it, for this machine.
+    /// Stand-in: the unassociated resources are those of this machine's local hardware that the
+    /// last local discovery associated with no content: added to a system earlier, not found now.
     /// </summary>
     [Export(typeof(IDiscoveryManager))]
     [Export(typeof(DiscoveryManager))]
     [PartCreationPolicy(CreationPolicy.Shared)]
     public sealed class DiscoveryManager : IDiscoveryManager
     {
-        public List<AvailableHardwareInfo> UnassociatedResourceInfo { get; } = new List<AvailableHardwareInfo>();
+        private readonly LocalHardwareManager _localHardware;
+
+        [ImportingConstructor]
+        public DiscoveryManager(LocalHardwareManager localHardware)
+        {
+            _localHardware = localHardware;
+        }
+
+        /// <summary>
+        /// The resources that local discovery went through and associated with no content.
+        /// </summary>
+        internal HashSet<IDiscoveryResource> UnassociatedResources { get; } = new HashSet<IDiscoveryResource>();
 
         public IEnumerable<AvailableHardwareInfo> GetUnassociatedResourceInfo(string systemAddress)
         {
-            return systemAddress == "localhost" ? UnassociatedResourceInfo.ToList() : Enumerable.Empty<AvailableHardwareInfo>();
+            if (systemAddress != "localhost")
+            {
+                return Enumerable.Empty<AvailableHardwareInfo>();
+            }
+
+            return _localHardware.Resources.Where(UnassociatedResources.Contains).Select(CreateInfo).ToList();
+        }
+
+        private static AvailableHardwareInfo CreateInfo(IDiscoveryResource resource)
+        {
+            var bag = resource.Bag;
+            var hostname = bag.GetPropertyOrDefault(AttributeTag.TcpPrimaryHostname, string.Empty);
+            var identifier = new HardwareIdentifier(bag.GetPropertyOrDefault(AttributeTag.VendorName, string.Empty), bag.GetPropertyOrDefault(AttributeTag.ModelName, string.Empty))
+            {
+                BusType = hostname.Length != 0 ? BusType.Ethernet : BusType.Unknown,
+            };
+            var serialNumber = bag.GetPropertyOrDefault(AttributeTag.SerialNumber, string.Empty);
+            var comment = bag.GetPropertyOrDefault(AttributeTag.SystemUserComment, string.Empty);
+            return new AvailableHardwareInfo(identifier, serialNumber, hostname, comment, string.Empty, hostname, resource, RegistrationState.NotRegistered, "localhost");
         }
     }
 
