@@ -21,7 +21,7 @@ namespace GpibPlugin.Tests
             {
                 var usbHs = TestHost.Resource((AttributeTag.DriverProgName0, "ni-488.2"), (AttributeTag.TaggedHardwareKind, 2), (AttributeTag.VendorId, 0x3923u), (AttributeTag.ProductId, 0x709Bu), (AttributeTag.DriverUserAlias0, "GPIB4"));
                 var usbB = TestHost.Resource((AttributeTag.DriverProgName0, "ni-488.2"), (AttributeTag.VendorName, "National Instruments"), (AttributeTag.ModelName, "NI GPIB-USB-B"), (AttributeTag.SerialNumber, "0042"));
-                var context = Discover(host, null, usbHs, usbB);
+                var context = host.Discover(null, usbHs, usbB);
 
                 Assert.Equal(new[] { GpibUsbHsCatalogItem.Name, GpibUsbBCatalogItem.Name }, context.CreatedContent.Select(c => c.CatalogItemName));
                 var board = context.CreatedContent[0];
@@ -42,25 +42,25 @@ namespace GpibPlugin.Tests
             using (var host = new TestHost())
             {
                 var inChassis = TestHost.Resource((AttributeTag.DriverProgName0, "nisyscfg"), (AttributeTag.TaggedHardwareKind, 1), (AttributeTag.VendorId, 0x1093u), (AttributeTag.ProductId, 0xC840u), (AttributeTag.SlotNumber, 2));
-                Assert.Equal(GpibPxiCatalogItem.Name, Assert.Single(Discover(host, null, inChassis).CreatedContent).CatalogItemName);
+                Assert.Equal(GpibPxiCatalogItem.Name, Assert.Single(host.Discover(null, inChassis).CreatedContent).CatalogItemName);
             }
 
             using (var host = new TestHost())
             {
-                Assert.Empty(Discover(host, null, PciBoard).Associations);
+                Assert.Empty(host.Discover(null, PciBoard).Associations);
             }
 
             using (var host = new TestHost())
             {
                 var desktop = new SystemModelContent(typeof(DeviceKind), "Desktop computer");
-                Assert.Equal(GpibPciCatalogItem.Name, Assert.Single(Discover(host, desktop, PciBoard).CreatedContent).CatalogItemName);
+                Assert.Equal(GpibPciCatalogItem.Name, Assert.Single(host.Discover(desktop, PciBoard).CreatedContent).CatalogItemName);
             }
 
             using (var host = new TestHost())
             {
                 var controller = TestHost.EmbeddedController(host.System);
                 var builtIn = TestHost.Resource((AttributeTag.DriverProgName0, "ni-488.2"), (AttributeTag.VendorName, "National Instruments"), (AttributeTag.ModelName, "Built-in GPIB"), (AttributeTag.DriverUserAlias0, "GPIB1"));
-                var context = Discover(host, controller, builtIn);
+                var context = host.Discover(controller, builtIn);
                 Assert.Empty(context.CreatedContent);
                 var port = controller.Children.Single();
                 Assert.Same(port, Assert.Single(context.Associations).Value);
@@ -76,7 +76,7 @@ namespace GpibPlugin.Tests
             {
                 var controller = TestHost.EmbeddedController(host.System);
                 var second = TestHost.Resource((AttributeTag.DriverProgName0, "ni-488.2"), (AttributeTag.TaggedHardwareKind, 1), (AttributeTag.VendorId, 0x1093u), (AttributeTag.ProductId, 0xC801u), (AttributeTag.DriverUserAlias0, "GPIB1"));
-                var context = Discover(host, controller, PciBoard, second);
+                var context = host.Discover(controller, PciBoard, second);
                 Assert.Equal(PciBoard, Assert.Single(context.Associations).Key);
                 Assert.Equal("GPIB0-GPIBConnector", controller.Children.Single().GetValue(DiscoverySymbols.DiscoveryAddress));
             }
@@ -88,7 +88,7 @@ namespace GpibPlugin.Tests
             using (var host = new TestHost())
             {
                 var unknown = TestHost.Resource((AttributeTag.DriverProgName0, "nisyscfg"), (AttributeTag.TaggedHardwareKind, 1), (AttributeTag.VendorId, 0x1093u), (AttributeTag.ProductId, 0x1234u), (AttributeTag.ModelName, "Other board"));
-                Assert.Empty(Discover(host, new SystemModelContent(typeof(DeviceKind), "Desktop"), unknown).Associations);
+                Assert.Empty(host.Discover(new SystemModelContent(typeof(DeviceKind), "Desktop"), unknown).Associations);
 
                 var service = host.Get<IDiscoveryCreationService<ISystemApiBackEnd>>();
                 var context = new DiscoveryCreationContext(host.System, host.Catalog);
@@ -96,16 +96,6 @@ namespace GpibPlugin.Tests
                 Assert.Empty(context.Associations);
                 Assert.Equal(new[] { "ni-488.2", "nisyscfg", "ni-pxi" }, service.SupportedTags);
             }
-        }
-
-        private static DiscoveryCreationContext Discover(TestHost host, ISystemModelContent controller, params DiscoveryResource[] resources)
-        {
-            foreach (var resource in resources)
-            {
-                host.LocalHardware.Add(resource);
-            }
-
-            return host.Get<LocalDiscovery>().Discover(host.System, controller);
         }
     }
 }

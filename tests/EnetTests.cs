@@ -11,7 +11,6 @@ using NationalInstruments.Gpib.SystemDesign.SystemManagement;
 using NationalInstruments.Gpib.SystemDesign.SystemModel;
 using NationalInstruments.SourceModel;
 using NationalInstruments.SystemApi;
-using NationalInstruments.SystemApi.SystemManagement;
 using NationalInstruments.SystemManagement;
 using NationalInstruments.SystemModel;
 using Xunit;
@@ -92,7 +91,7 @@ namespace GpibPlugin.Tests
             {
                 var offline = Offline("enet-old");
                 var usbOld = TestHost.Resource((AttributeTag.DriverProgName0, "ni-488.2"), (AttributeTag.SerialNumber, "0C"));
-                Discover(host, Offline("enet-net", "network"), offline, usbOld, EnetResource("enet-usb", DeadAddress(), "0A", deviceClass: "GPIB-USB"));
+                host.Discover(null, Offline("enet-net", "network"), offline, usbOld, EnetResource("enet-usb", DeadAddress(), "0A", deviceClass: "GPIB-USB"));
                 var agent = Subscribe(host, 1);
 
                 Assert.Same(offline, agent.DiscoveredHardware.Single().Resource);
@@ -132,7 +131,7 @@ namespace GpibPlugin.Tests
         {
             using (var host = new TestHost())
             {
-                Discover(host, Offline("enet-old"));
+                host.Discover(null, Offline("enet-old"));
                 var agent = Subscribe(host, 1);
 
                 agent.UnsubscribeFromDiscoveryEvents();
@@ -148,7 +147,7 @@ namespace GpibPlugin.Tests
             using (var host = new TestHost())
             {
                 // With no resources to query, a subscribe would finish within the call.
-                Discover(host, Offline("enet-old"));
+                host.Discover(null, Offline("enet-old"));
                 var agent = host.Get<INetworkHardwareDiscovery>();
                 host.LocalHardware.IsValid = false;
                 agent.SubscribeToDiscoveryEvents();
@@ -249,7 +248,7 @@ namespace GpibPlugin.Tests
             using (var host = new TestHost())
             {
                 var offline = Offline("enet-old");
-                Discover(host, offline, EnetResource("enet-net", DeadAddress(), "0A"));
+                host.Discover(null, offline, EnetResource("enet-net", DeadAddress(), "0A"));
                 var agent = Subscribe(host, 2);
                 var unassociated = host.Get<IDiscoveryManager>().GetUnassociatedResourceInfo("localhost").ToList();
 
@@ -265,7 +264,7 @@ namespace GpibPlugin.Tests
         {
             using (var host = new TestHost())
             {
-                Discover(host, Offline("enet-old"));
+                host.Discover(null, Offline("enet-old"));
                 var agent = Subscribe(host, 1);
 
                 await agent.ForgetHardwareAsync(agent.DiscoveredHardware.Single());
@@ -280,7 +279,7 @@ namespace GpibPlugin.Tests
         {
             using (var host = new TestHost())
             {
-                Discover(host, Offline("enet-old"));
+                host.Discover(null, Offline("enet-old"));
                 var agent = Subscribe(host, 1);
                 var offline = agent.DiscoveredHardware.Single();
 
@@ -334,19 +333,6 @@ namespace GpibPlugin.Tests
         private static DiscoveryResource Offline(string hostname, string driver = "ni-488.2")
         {
             return TestHost.Resource((AttributeTag.DriverProgName0, driver), (AttributeTag.TcpPrimaryHostname, hostname), (AttributeTag.SerialNumber, "0OLD"));
-        }
-
-        /// <summary>
-        /// Puts the resources in the local hardware and runs local discovery over them.
-        /// </summary>
-        private static void Discover(TestHost host, params DiscoveryResource[] resources)
-        {
-            foreach (var resource in resources)
-            {
-                host.LocalHardware.Add(resource);
-            }
-
-            host.Get<LocalDiscovery>().Discover(host.System);
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using NationalInstruments.Gpib.SystemDesign.SystemModel;
 using NationalInstruments.Pxi.SystemModel;
 using NationalInstruments.SourceModel;
 using NationalInstruments.SystemApi;
+using NationalInstruments.SystemApi.SystemManagement;
 using NationalInstruments.SystemManagement;
 using NationalInstruments.SystemManagement.Internal;
 using NationalInstruments.SystemModel;
@@ -62,6 +63,20 @@ namespace GpibPlugin.Tests
             }
 
             return LocalHardwareManager.CreateResource(bag);
+        }
+
+        /// <summary>
+        /// Puts the resources in the local hardware and runs local discovery over them, with the
+        /// system controller given.
+        /// </summary>
+        public DiscoveryCreationContext Discover(ISystemModelContent controller, params DiscoveryResource[] resources)
+        {
+            foreach (var resource in resources)
+            {
+                LocalHardware.Add(resource);
+            }
+
+            return Get<LocalDiscovery>().Discover(System, controller);
         }
 
         /// <summary>

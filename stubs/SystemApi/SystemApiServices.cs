@@ -226,7 +226,8 @@ namespace NationalInstruments.SystemApi.SystemManagement
         {
             var context = new DiscoveryCreationContext(system, _catalog) { Controller = controller };
             var backEnd = new SystemApiBackEnd();
-            foreach (var resource in _localHardware.Resources)
+            var resources = _localHardware.Resources;
+            foreach (var resource in resources)
             {
                 foreach (var service in _creationServices.Where(s => s.SupportedTags.Intersect(resource.Tags).Any()))
                 {
@@ -245,7 +246,7 @@ namespace NationalInstruments.SystemApi.SystemManagement
 
             _discoveryCatalog.Content.AddRange(context.CreatedContent);
             _discoveryManager.UnassociatedResources.Clear();
-            _discoveryManager.UnassociatedResources.UnionWith(_localHardware.Resources.Where(r => context.Associations.All(a => a.Key != r)));
+            _discoveryManager.UnassociatedResources.UnionWith(resources.Except(context.Associations.Select(a => a.Key)));
             return context;
         }
     }

@@ -259,7 +259,7 @@ namespace NationalInstruments.SystemManagement
 
         public IEnumerable<AvailableHardwareInfo> GetUnassociatedResourceInfo(string systemAddress)
         {
-            if (systemAddress != "localhost")
+            if (!DiscoveryUtilities.IsLocalhost(systemAddress))
             {
                 return Enumerable.Empty<AvailableHardwareInfo>();
             }
@@ -313,7 +313,7 @@ namespace NationalInstruments.SystemManagement
                 .Any(p => p.Key == package.Name && new Version(p.Value) >= minimum);
         }
 
-        private static bool IsLocalhost(string address) => string.Equals(address, "localhost", StringComparison.OrdinalIgnoreCase);
+        internal static bool IsLocalhost(string address) => string.Equals(address, "localhost", StringComparison.OrdinalIgnoreCase);
     }
 
     /// <summary>
