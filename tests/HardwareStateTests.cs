@@ -155,7 +155,7 @@ namespace GpibPlugin.Tests
 
                 var usbBag = SettingsBag();
                 Change(host, ResourceChangeMode.Create, host.Build(GpibUsbHsCatalogItem.Name), usbBag);
-                Assert.Equal(2, usbBag.Tags.Count());
+                Assert.Equal("ProvidesBusType", usbBag.Tags.Single().ToString());
             }
         }
 

@@ -298,7 +298,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
         }
 
         /// <inheritdoc />
-        public void UnsubscribeFromDiscoveryEvents()
+        public async void UnsubscribeFromDiscoveryEvents()
         {
             if (!_localHardwareManager.IsValid)
             {
@@ -306,9 +306,12 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
             }
 
             // The handler is detached before the clear, so a late event cannot add entries back to
-            // the emptied list.
+            // the emptied list, and the clear waits for an update that holds the lock.
             _localHardwareManager.ResourcesUpdated -= HardwareManager_ResourcesUpdated;
-            DiscoveredHardware.Clear();
+            using (await WaitForHardwareLockAsync())
+            {
+                DiscoveredHardware.Clear();
+            }
         }
 
         /// <inheritdoc />

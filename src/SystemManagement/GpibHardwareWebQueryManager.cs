@@ -33,7 +33,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
                     // background thread.
                     return pingSender.Send(hostname).Status == IPStatus.Success;
                 }
-                catch (PingException)
+                catch (Exception e) when (e is PingException || e is ArgumentException)
                 {
                     return false;
                 }
@@ -55,10 +55,12 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
             using (var client = new HttpClient())
             {
                 var uri = new Uri("http://" + systemAddress + "/DeviceInfo.xml");
-                var xmlStream = await client.GetStreamAsync(uri);
+                using (var xmlStream = await client.GetStreamAsync(uri))
                 using (var reader = XmlReader.Create(xmlStream))
                 {
-                    while (reader.Read())
+                    // Reading an element's content already moves the reader on, so it reads again
+                    // only when it does not stand on a start element.
+                    while (reader.IsStartElement() || reader.Read())
                     {
                         if (reader.IsStartElement())
                         {
@@ -89,6 +91,10 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
 
                                 case "IPAddr":
                                     ipAddr = reader.ReadElementContentAsString().Trim(trimChars);
+                                    break;
+
+                                default:
+                                    reader.Read();
                                     break;
                             }
                         }

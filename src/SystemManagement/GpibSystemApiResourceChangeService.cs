@@ -86,14 +86,14 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
 
                 // Mark the object as providing GPIB
                 bag[AttributeTag.ProvidesBusType] = (uint)BusType.Gpib;
-                // Creation clears the bag first, so every property that identifies the item must
-                // be set again here.
-                bag[AttributeTag.ItemIsDevice] = true;
 
                 if (changeDescriptor.Content.IsKind<GpibEnet1000DeviceKind>())
                 {
                     // we need to create a GPIB target
                     bag[AttributeTag.ConnectsToBusType] = (uint)BusType.Enet;
+                    // Creation clears the bag first, so the network device is marked as a device
+                    // again here.
+                    bag[AttributeTag.ItemIsDevice] = true;
                     // Only the ENET device carries a hostname at creation; other kinds start with
                     // just the bus flags.
                     bag.UpdateBagFromChangeDescriptor(AttributeTag.TcpPrimaryHostname, GpibSymbols.EnetHostname, changeDescriptor, x => x);
