@@ -92,13 +92,13 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
             var hostname = bag.GetPropertyOrDefault(AttributeTag.TcpPrimaryHostname, string.Empty);
             // A missing model number becomes 0, which matches neither known product ID, so Build
             // returns null.
-            uint sku = ((uint)bag.GetPropertyOrDefault(AttributeTag.ModelNumber, 0));
+            uint sku = (uint)bag.GetPropertyOrDefault(AttributeTag.ModelNumber, 0);
             var serialNumber = bag.GetPropertyOrDefault(AttributeTag.SerialNumber, string.Empty);
             var ipAddress = bag.GetPropertyOrDefault(AttributeTag.TcpAddrIP0, string.Empty);
 
             // The bag overload always connects by hostname, even when the hostname is an empty
             // string.
-            return Build(sku, (string)serialNumber, (string)comment, (string)hostname, (string)ipAddress, true);
+            return Build(sku, serialNumber, comment, hostname, ipAddress, true);
         }
 
         /// <summary>

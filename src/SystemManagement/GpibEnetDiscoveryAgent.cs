@@ -169,7 +169,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
 
         private async Task ChangeItemAsync(IReadOnlyPropertyBag bag)
         {
-            var driverName = (string)bag.GetPropertyOrDefault(AttributeTag.DriverProgName0, string.Empty);
+            var driverName = bag.GetPropertyOrDefault(AttributeTag.DriverProgName0, string.Empty);
             // Only these two driver names pass, but GetAddableGpibHardwareInfoAsync later accepts
             // only "network", so an "ni-488.2" bag can only drop or keep out its entry.
             if (driverName != "ni-488.2" && driverName != "network")
@@ -233,7 +233,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
 
             if (IsDiscoveredButNotAddedGpibNetworkDeviceBag(bag))
             {
-                var ipAddress = (string)bag.GetPropertyOrDefault(AttributeTag.TcpAddrIP0, string.Empty);
+                var ipAddress = bag.GetPropertyOrDefault(AttributeTag.TcpAddrIP0, string.Empty);
                 result = await GetAvailableHardwareInfoAtAddressAsync(ipAddress);
                 if (result == null)
                 {
@@ -246,7 +246,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
 
         private AvailableHardwareInfo GetRemovableHardwareInfo(IReadOnlyPropertyBag bag)
         {
-            var hostname = (string)bag.GetPropertyOrDefault(AttributeTag.TcpPrimaryHostname, string.Empty);
+            var hostname = bag.GetPropertyOrDefault(AttributeTag.TcpPrimaryHostname, string.Empty);
             // Matching is by hostname, so two entries with the same name (for example "enet1" and
             // "enet1.local") count as one device.
             return DiscoveredHardware.FirstOrDefault(hardwareInfo => IsSameHostname(hardwareInfo.NetworkConnectionAddress, hostname));
@@ -276,8 +276,8 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
                 return false;
             }
 
-            var isGpibDriver = string.Equals((string)bag.GetPropertyOrDefault(AttributeTag.DriverProgName0, string.Empty), "network");
-            var isGpibEnet = string.Equals((string)bag.GetPropertyOrDefault(AttributeTag.SystemDeviceClass, string.Empty), "GPIB-ENET");
+            var isGpibDriver = string.Equals(bag.GetPropertyOrDefault(AttributeTag.DriverProgName0, string.Empty), "network");
+            var isGpibEnet = string.Equals(bag.GetPropertyOrDefault(AttributeTag.SystemDeviceClass, string.Empty), "GPIB-ENET");
             return isGpibDriver && isGpibEnet;
         }
 

@@ -107,10 +107,9 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
             // workaround, if this hostname is unreachable, try the '.local' suffixed hostname, which can be resolved through
             // mDNS, and should lead to the same device.  If the `.local' hostname is unreachable, we can conclude that the
             // device reported its IP as a link-local address, and that is its only network connection address.
-            IPAddress address;
             // The ping fallback runs only when the caller gave a literal IP. When a name was
             // given, it is assumed to resolve already.
-            if (IPAddress.TryParse(systemAddress, out address) && !IsHostReachableWithHostname(hostname))
+            if (IPAddress.TryParse(systemAddress, out _) && !IsHostReachableWithHostname(hostname))
             {
                 if (IsHostReachableWithHostname(hostname + ".local"))
                 {

@@ -279,7 +279,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
                 {
                     // A missing HasDriver property defaults to -1, which is not Yes, so the driver
                     // is reported as not installed.
-                    var driverInstalled = (HasDriver)(int)bag.GetPropertyOrDefault(AttributeTag.HasDriver, -1);
+                    var driverInstalled = (HasDriver)bag.GetPropertyOrDefault(AttributeTag.HasDriver, -1);
                     context.SetValue(content, DiscoverySymbols.DriverNotInstalled, driverInstalled != HasDriver.Yes);
                 }
             }
@@ -304,7 +304,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
             // The flag is tested as a single bit, so other state bits may be set alongside it. A
             // bag with no operational state defaults to 1u, which lacks this bit and so is treated
             // as genuine.
-            if (((uint)bag.GetPropertyOrDefault(AttributeTag.OperationalState, 1u) & HardwareNotGenuineStateFlag) != HardwareNotGenuineStateFlag)
+            if ((bag.GetPropertyOrDefault(AttributeTag.OperationalState, 1u) & HardwareNotGenuineStateFlag) != HardwareNotGenuineStateFlag)
             {
                 return false;
             }

@@ -28,10 +28,8 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemModel
         public void Build(ICatalogItemBuilder builder)
         {
             // Uses its own helper, which builds a module root just like the desktop helper.
-            GpibExpressCardCatalogItemBuilderHelper gpibCatalogItemBuilderHelper = new
-                GpibExpressCardCatalogItemBuilderHelper(new GpibExpressCardInfo());
             // The kind passed here must match the generic argument, GpibExpressCardModuleKind.
-            gpibCatalogItemBuilderHelper.BuildGpibItem(builder, GpibExpressCardModuleKind.Name);
+            new GpibExpressCardCatalogItemBuilderHelper(new GpibExpressCardInfo()).BuildGpibItem(builder, GpibExpressCardModuleKind.Name);
         }
     }
 }

@@ -26,8 +26,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemModel
         { 
             // The info object supplies the product family and item names that the helper reads
             // when it creates the root.
-            GpibDesktopModuleCatalogItemBuilderHelper gpibDesktopModuleCatalogItemBuilderHelper = new GpibDesktopModuleCatalogItemBuilderHelper(new GpibPciInfo());
-            gpibDesktopModuleCatalogItemBuilderHelper.BuildGpibItem(builder, GpibDesktopModuleKind.Name);
+            new GpibDesktopModuleCatalogItemBuilderHelper(new GpibPciInfo()).BuildGpibItem(builder, GpibDesktopModuleKind.Name);
         }
     }
 }

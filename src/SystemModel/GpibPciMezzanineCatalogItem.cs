@@ -29,8 +29,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemModel
         {
             // Built through the desktop-module helper with the plain desktop kind, the same as the
             // PCI and PCIe cards.
-            GpibDesktopModuleCatalogItemBuilderHelper gpibDesktopModuleCatalogItemBuilderHelper = new GpibDesktopModuleCatalogItemBuilderHelper(new GpibPciMezzanineInfo());
-            gpibDesktopModuleCatalogItemBuilderHelper.BuildGpibItem(builder, GpibDesktopModuleKind.Name);
+            new GpibDesktopModuleCatalogItemBuilderHelper(new GpibPciMezzanineInfo()).BuildGpibItem(builder, GpibDesktopModuleKind.Name);
         }
     }
 }

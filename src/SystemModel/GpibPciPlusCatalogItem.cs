@@ -25,8 +25,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemModel
         {
             // Plus cards share the desktop-module helper. Only the hardware info and the kind
             // differ from the plain card.
-            GpibDesktopModuleCatalogItemBuilderHelper gpibDesktopModuleCatalogItemBuilderHelper = new GpibDesktopModuleCatalogItemBuilderHelper(new GpibPciPlusInfo());
-            gpibDesktopModuleCatalogItemBuilderHelper.BuildGpibItem(builder, GpibPlusDesktopModuleKind.Name);
+            new GpibDesktopModuleCatalogItemBuilderHelper(new GpibPciPlusInfo()).BuildGpibItem(builder, GpibPlusDesktopModuleKind.Name);
         }
     }
 }

@@ -24,8 +24,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemModel
         {
             // PCIe info paired with the plain desktop kind. Passing the Plus kind here would
             // disagree with the ICatalogItemExport argument.
-            GpibDesktopModuleCatalogItemBuilderHelper gpibCatalogItemBuilderHelper = new GpibDesktopModuleCatalogItemBuilderHelper(new GpibPcieInfo());
-            gpibCatalogItemBuilderHelper.BuildGpibItem(builder, GpibDesktopModuleKind.Name);
+            new GpibDesktopModuleCatalogItemBuilderHelper(new GpibPcieInfo()).BuildGpibItem(builder, GpibDesktopModuleKind.Name);
         }
     }
 }

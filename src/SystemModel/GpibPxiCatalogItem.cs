@@ -28,9 +28,7 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemModel
         public void Build(ICatalogItemBuilder builder)
         {
             // The PXI helper adds a slot connector that the desktop helpers do not add.
-            GpibPxiModuleCatalogItemBuilderHelper gpibCatalogItemBuilderHelper = new
-                GpibPxiModuleCatalogItemBuilderHelper(new GpibPxiInfo());
-            gpibCatalogItemBuilderHelper.BuildGpibItem(builder, GpibPxiModuleKind.Name);
+            new GpibPxiModuleCatalogItemBuilderHelper(new GpibPxiInfo()).BuildGpibItem(builder, GpibPxiModuleKind.Name);
         }
     }
 }
