@@ -55,14 +55,14 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
             // must check for null.
             switch (productID)
             {
-                case 0x753B:
+                case GpibEnet1000Info.ProductId0:
                     modelName = GpibEnet1000Info.DisplayName;
                     catalogItemName = GpibEnet1000CatalogItem.Name;
                     // The two models are given different registration states; only the 100 model
                     // is enabled with system creation.
                     registrationState = RegistrationState.NotRegistered;
                     break;
-                case 0xC930:
+                case GpibEnet100Info.ProductId0:
                     modelName = GpibEnet100Info.DisplayName;
                     catalogItemName = GpibEnet100CatalogItem.Name;
                     registrationState = RegistrationState.EnabledWithSystemCreationEnabled;
