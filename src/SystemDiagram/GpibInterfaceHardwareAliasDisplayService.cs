@@ -23,12 +23,12 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemDiagram
             var discoveryContent = DiagramDiscoveryUtilities.FindMatchingDiscoveryContent(content);
             if (discoveryContent is not null)
             {
-                // True when either the driver is missing or the hardware is not genuine; despite
-                // the name, true means the alias should be hidden.
-                var isGpibHardwareGenuine = discoveryContent.CheckValueIsTrue(DiscoverySymbols.DriverNotInstalled)
+                // True when either the driver is missing or the hardware is not genuine, which
+                // means the alias should be hidden.
+                var isHardwareAliasHidden = discoveryContent.CheckValueIsTrue(DiscoverySymbols.DriverNotInstalled)
                     || discoveryContent.CheckValueIsTrue(GpibSymbols.GpibHardwareNotGenuine);
 
-                if (isGpibHardwareGenuine)
+                if (isHardwareAliasHidden)
                 {
                     // Hide the HardwareAlias label if we get hardware not genuine or driver not installed
                     settings.DisplayType = SystemDocumentCommandHardwareNameDisplayType.None;

@@ -45,10 +45,10 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemDiagram
         /// </summary>
         private static string InteractiveControlArgumentSelector(ISystemModelContent content)
         {
-            var discoveried = GpibCommandHelpers.FindMatchingSettableGpibDiscoveryContent(content);
+            var discoveryContent = GpibCommandHelpers.FindMatchingSettableGpibDiscoveryContent(content);
             // The alias is checked before it goes into quotes, so only a value that passes that
             // check reaches the command line, e.g. alias "GPIB0" gives -c "ibfind GPIB0".
-            if (discoveried is not null && discoveried.TryGetValue(DiscoverySymbols.HardwareAlias, out string alias) && GpibCommandHelpers.IsValidGpibAlias(alias))
+            if (discoveryContent is not null && discoveryContent.TryGetValue(DiscoverySymbols.HardwareAlias, out string alias) && GpibCommandHelpers.IsValidGpibAlias(alias))
                 return $"-c \"ibfind {alias}\"";
 
             return string.Empty;

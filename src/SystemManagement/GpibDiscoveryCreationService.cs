@@ -88,10 +88,10 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
         {
             // A missing slot number reads as -1, which falls through to the controller checks
             // below.
-            int chassisNumber = bag.GetPropertyOrDefault(AttributeTag.SlotNumber, -1);
+            int slotNumber = bag.GetPropertyOrDefault(AttributeTag.SlotNumber, -1);
             // Values above 1 place the board as a separate PXI GPIB item instead of tying it to
             // the controller.
-            if (chassisNumber > 1)
+            if (slotNumber > 1)
             {
                 CreateGpibHardware(resource, context, bag, GpibPxiCatalogItem.Name);
                 return;

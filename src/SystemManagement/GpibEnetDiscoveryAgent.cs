@@ -276,9 +276,9 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
                 return false;
             }
 
-            var isGpibDriver = string.Equals(bag.GetPropertyOrDefault(AttributeTag.DriverProgName0, string.Empty), "network");
+            var isNetworkDriver = string.Equals(bag.GetPropertyOrDefault(AttributeTag.DriverProgName0, string.Empty), "network");
             var isGpibEnet = string.Equals(bag.GetPropertyOrDefault(AttributeTag.SystemDeviceClass, string.Empty), "GPIB-ENET");
-            return isGpibDriver && isGpibEnet;
+            return isNetworkDriver && isGpibEnet;
         }
 
         private void IncludeAddedOfflineGpibEnetControllers()

@@ -23,17 +23,17 @@ namespace NationalInstruments.Gpib.SystemDesign.SystemManagement
         public void Build(IProcessServiceBuilderHelper helper)
         {
             // SystemApi
-            var startupService = new GpibSystemApiResourceChangeService();
+            var resourceChangeService = new GpibSystemApiResourceChangeService();
             // One shared instance serves every GPIB hardware kind, so the service must keep no
             // state per kind.
-            helper.RegisterSystemApiResourceChangeService<GpibDesktopModuleKind>(startupService);
-            helper.RegisterSystemApiResourceChangeService<GpibPxiModuleKind>(startupService);
-            helper.RegisterSystemApiResourceChangeService<GpibUsbDeviceKind>(startupService);
-            helper.RegisterSystemApiResourceChangeService<GpibEnet1000DeviceKind>(startupService);
-            helper.RegisterSystemApiResourceChangeService<GpibExpressCardModuleKind>(startupService);
+            helper.RegisterSystemApiResourceChangeService<GpibDesktopModuleKind>(resourceChangeService);
+            helper.RegisterSystemApiResourceChangeService<GpibPxiModuleKind>(resourceChangeService);
+            helper.RegisterSystemApiResourceChangeService<GpibUsbDeviceKind>(resourceChangeService);
+            helper.RegisterSystemApiResourceChangeService<GpibEnet1000DeviceKind>(resourceChangeService);
+            helper.RegisterSystemApiResourceChangeService<GpibExpressCardModuleKind>(resourceChangeService);
             // Connectors are registered as well because embedded controllers present their GPIB
             // modules as connectors, and those take their own update path in the service.
-            helper.RegisterSystemApiResourceChangeService<GpibConnectorKind>(startupService);
+            helper.RegisterSystemApiResourceChangeService<GpibConnectorKind>(resourceChangeService);
         }
 
         #endregion
